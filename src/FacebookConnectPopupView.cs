@@ -33,15 +33,13 @@ public class FacebookConnectPopupView : MonoBehaviour
             {
                 FacebookHelper.Instance.Login();
             }
-          
+            ScreenHolder.Instance.CloseLastPopup();
         }
         else
         {
             ScreenHolder.Instance.CloseLastPopup();
             ScreenHolder.Instance.ShowInternetConnectPopup();
         }
-
-        ScreenHolder.Instance.CloseLastPopup();
     }
 
     void Start()

@@ -30,7 +30,7 @@ public class GameOverPopupView : MonoBehaviour
     {
         SoundModel.Instance.PlaySound(SoundEnum.ButtonClick);
         ScreenHolder.Instance.CloseAllPopups();
-        // Unlike restart from the pause menu, this keeps the multiplayer flag of the last game.
+        // Like restart from the pause menu, this keeps the multiplayer flag of the last game.
         ScreenHolder.Instance.ShowLevelScreen(GameModel.Instance._currentLevelID, GameModel.Instance._currentLevelIsMultiplayer);
         MainContext.Instance.GoogleAnalyticsV3.LogEvent("Button", "Click", "GameOverPopup/PlayAgainButton", 0L);
         AdsHelper.Instance.DisplayInterstitial();

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Assets.Main.src.app.model;
-using Main.src.app.model;
-using Main.src.app.view.core.popupSystem.popups;
 
 public class PlayerScript : MonoBehaviour {
 

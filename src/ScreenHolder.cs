@@ -64,8 +64,11 @@ public class ScreenHolder : MonoBehaviour
         popupGameOver = (GameObject)Instantiate(Resources.Load("GameOverPopup"));
         _popups.Add(PopupEnum.GameOver, popupGameOver);
 
-        // Only Options, OptionsIngame and GameOver are registered. Any Show method for another
-        // PopupEnum value finds no entry and only logs analytics.
+        _popups.Add(PopupEnum.Tutorial, (GameObject)Instantiate(Resources.Load("TutorialPopup")));
+        _popups.Add(PopupEnum.TutorialScore, (GameObject)Instantiate(Resources.Load("TutorialScorePopup")));
+        _popups.Add(PopupEnum.InternetConnect, (GameObject)Instantiate(Resources.Load("InternetConnectPopup")));
+        _popups.Add(PopupEnum.FacebookConnect, (GameObject)Instantiate(Resources.Load("FacebookConnectPopup")));
+
         foreach (GameObject popup in _popups.Values)
         {
             popup.transform.SetParent(transform);

@@ -57,8 +57,8 @@ namespace Assets.Main.src.app.popup.options
         {
             SoundModel.Instance.PlaySound(SoundEnum.ButtonClick);
             ScreenHolder.Instance.CloseAllPopups();
-            // Restart always passes false, so a multiplayer level reloads as single-player.
-            ScreenHolder.Instance.ShowLevelScreen(storage.GameModel.Instance._currentLevelID, false);
+            // Restart replays the mode being played, as the game-over popup's Again does.
+            ScreenHolder.Instance.ShowLevelScreen(storage.GameModel.Instance._currentLevelID, storage.GameModel.Instance._currentLevelIsMultiplayer);
             MainContext.Instance.GoogleAnalyticsV3.LogEvent("Button", "Click", "OptionsIngamePopup/RestartLevelButton", 0L);
         }
 

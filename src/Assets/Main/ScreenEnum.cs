@@ -1,0 +1,11 @@
+namespace Assets.Main
+{
+    /// <summary>
+    /// Screens that ScreenHolder owns; the start screen comes first.
+    /// </summary>
+    public enum ScreenEnum
+    {
+        StartScreen,
+        Level
+    }
+}
