@@ -60,6 +60,10 @@ public abstract class Player : IDisposable
         return null;
     }
 
+    protected static LevelEngineAir Level => Find("LevelDefault(Clone)").GetComponent<LevelEngineAir>();
+
+    protected static Vector3 Position(string name) => Find(name).transform.position;
+
     public void Dispose()
     {
         Console.SetOut(m_console);

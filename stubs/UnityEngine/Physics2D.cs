@@ -194,18 +194,18 @@ namespace UnityEngine
             {
                 a.transform.position += (Vector3)(normal * (depth * inverseA / share));
                 b.transform.position -= (Vector3)(normal * (depth * inverseB / share));
-                float approach = Vector2.Dot(relative, normal);
-                if (approach < 0)
+            }
+            float approach = Vector2.Dot(relative, normal);
+            if (approach < 0)
+            {
+                float impulse = -2 * approach / share;
+                if (dynamicA)
                 {
-                    float impulse = -2 * approach / share;
-                    if (dynamicA)
-                    {
-                        bodyA.velocity += normal * (impulse * inverseA);
-                    }
-                    if (dynamicB)
-                    {
-                        bodyB.velocity -= normal * (impulse * inverseB);
-                    }
+                    bodyA.velocity += normal * (impulse * inverseA);
+                }
+                if (dynamicB)
+                {
+                    bodyB.velocity -= normal * (impulse * inverseB);
                 }
             }
             string message = first ? "OnCollisionEnter2D" : "OnCollisionStay2D";
