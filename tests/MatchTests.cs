@@ -32,6 +32,24 @@ public class MatchTests : Player
         Run("lift 1", "touch 1 560 840", "wait 0.05");
         Assert.Equal(new Vector3(-100, -265, 0), Position("_player1"));
         Assert.Equal(new Vector3(200, 265, 0), Position("_player2"));
+
+        Run("touch 1 720 1080", "wait 0.05");
+        Assert.Equal(new Vector3(260, 400, 0), Position("_player2"));
+    }
+
+    [Fact]
+    public void APauseAfterAGoalKeepsThePuckOffAndTheLightsOnUntilItCloses()
+    {
+        Start(touch: true);
+        Run("click MultiplayerButton", "wait 1.1", "touch 2 160 1000", "touch 1 360 500", "wait 0.4", "key Escape", "wait 2");
+        Run("click BackButton");
+        Assert.False(Find("_puck").GetComponent<CircleCollider2D>().enabled);
+        Assert.True(Find("_light1").GetComponent<GoalLightScript>().Light2.activeSelf);
+
+        Run("wait 1");
+        Assert.True(Find("_puck").GetComponent<CircleCollider2D>().enabled);
+        Assert.NotNull(Find("Shadow"));
+        Assert.False(Find("_light1").GetComponent<GoalLightScript>().Light2.activeSelf);
     }
 
     [Fact]

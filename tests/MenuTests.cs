@@ -111,4 +111,17 @@ public class MenuTests : Player
         Run("click BackButton");
         Assert.Contains("ads: destroyBanner", Output());
     }
+
+    [Fact]
+    public void EscapeClosesOnlyTheTopPopupAndAShownPopupIsNotStackedTwice()
+    {
+        Start();
+        Run("click OptionsButton", "click OptionsButton");
+        Assert.Single(ScreenHolder.Instance._openedPopups);
+
+        ScreenHolder.Instance.ShowTutorialScorePopup();
+        Run("key Escape");
+        Assert.Null(Find("TutorialScorePopup(Clone)"));
+        Assert.NotNull(Find("OptionsPopup(Clone)"));
+    }
 }
