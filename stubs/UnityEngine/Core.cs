@@ -298,7 +298,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour behaviour in Running())
             {
-                if (!behaviour.m_started)
+                if (!behaviour.m_started && behaviour.enabled)
                 {
                     behaviour.m_started = true;
                     Send(behaviour, "Start");
