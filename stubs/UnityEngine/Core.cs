@@ -111,6 +111,7 @@ namespace UnityEngine
                 return;
             }
             bool wasActive = activeInHierarchy;
+            List<MonoBehaviour> leaving = Engine.Behaviours(this, true);
             m_activeSelf = value;
             if (wasActive == activeInHierarchy || !Engine.s_started || IsPrefab)
             {
@@ -122,7 +123,7 @@ namespace UnityEngine
             }
             else
             {
-                foreach (MonoBehaviour behaviour in Engine.Behaviours(this, true))
+                foreach (MonoBehaviour behaviour in leaving)
                 {
                     if (behaviour.m_awake && behaviour.enabled)
                     {
