@@ -36,72 +36,54 @@ public static class Scene
 
     static void RegisterPrefabs()
     {
-        GameObject start = new GameObject("StartScreen");
-        StartScreenView startView = start.AddComponent<StartScreenView>();
-        Label("Title", start, "Air Hockey", 0, 300);
-        startView.SingleplayerButton = Button("SingleplayerButton", start, "Single play", 0, 100);
-        startView.MultiplayerButton = Button("MultiplayerButton", start, "Two players", 0, 0);
-        startView.OptionsButton = Button("OptionsButton", start, "Options", 0, -100);
-        startView.TalneNexButton = Button("TalneNexButton", start, "Studio", 0, -300);
-        Resources.Register("StartScreen", start);
+        StartScreenView startView = Prefab<StartScreenView>("StartScreen");
+        Label("Title", startView.gameObject, "Air Hockey", 0, 300);
+        startView.SingleplayerButton = Button("SingleplayerButton", startView.gameObject, "Single play", 0, 100);
+        startView.MultiplayerButton = Button("MultiplayerButton", startView.gameObject, "Two players", 0, 0);
+        startView.OptionsButton = Button("OptionsButton", startView.gameObject, "Options", 0, -100);
+        startView.TalneNexButton = Button("TalneNexButton", startView.gameObject, "Studio", 0, -300);
 
-        GameObject levelScreen = new GameObject("LevelScreen");
-        levelScreen.AddComponent<LevelScreenView>();
-        Resources.Register("LevelScreen", levelScreen);
+        Prefab<LevelScreenView>("LevelScreen");
 
-        GameObject options = new GameObject("OptionsPopup");
-        OptionsPopupView optionsView = options.AddComponent<OptionsPopupView>();
-        optionsView.Panel = Child("Panel", options, 0, 0);
+        OptionsPopupView optionsView = Prefab<OptionsPopupView>("OptionsPopup");
+        optionsView.Panel = Child("Panel", optionsView.gameObject, 0, 0);
         optionsView.BackButton = Button("BackButton", optionsView.Panel, "Back", 0, 100);
         optionsView.SoundButton = Toggle("SoundButton", optionsView.Panel, 0, 0);
         optionsView.ExitButton = Button("ExitButton", optionsView.Panel, "", 0, -100);
         optionsView.ExitSprite1 = new Sprite("Quit");
         optionsView.ExitSprite2 = new Sprite("Home");
-        Resources.Register("OptionsPopup", options);
 
-        GameObject ingame = new GameObject("OptionsPopupIngame");
-        OptionsPopupInGameView ingameView = ingame.AddComponent<OptionsPopupInGameView>();
-        ingameView.Panel = Child("Panel", ingame, 0, 0);
+        OptionsPopupInGameView ingameView = Prefab<OptionsPopupInGameView>("OptionsPopupIngame");
+        ingameView.Panel = Child("Panel", ingameView.gameObject, 0, 0);
         ingameView.BackButton = Button("BackButton", ingameView.Panel, "Back", 0, 150);
         ingameView.RestartButton = Button("RestartButton", ingameView.Panel, "Restart", 0, 50);
         ingameView.SoundButton = Toggle("SoundButton", ingameView.Panel, 0, -50);
         ingameView.ExitButton = Button("ExitButton", ingameView.Panel, "Home", 0, -150);
-        Resources.Register("OptionsPopupIngame", ingame);
 
-        GameObject gameOver = new GameObject("GameOverPopup");
-        GameOverPopupView gameOverView = gameOver.AddComponent<GameOverPopupView>();
-        gameOverView.Panel = Child("Panel", gameOver, 0, 0);
+        GameOverPopupView gameOverView = Prefab<GameOverPopupView>("GameOverPopup");
+        gameOverView.Panel = Child("Panel", gameOverView.gameObject, 0, 0);
         gameOverView.VictoryImage = Picture("VictoryImage", gameOverView.Panel, "Victory", 0, 200);
         gameOverView.DefeatImage = Picture("DefeatImage", gameOverView.Panel, "Defeat", 0, 200);
         gameOverView.Score1Text = Label("Score1Text", gameOverView.Panel, "", -100, 50);
         gameOverView.Score2Text = Label("Score2Text", gameOverView.Panel, "", 100, 50);
         gameOverView.AgainButton = Button("AgainButton", gameOverView.Panel, "Again", 0, -100);
         gameOverView.BackButton = Button("BackButton", gameOverView.Panel, "Back", 0, -200);
-        Resources.Register("GameOverPopup", gameOver);
 
-        GameObject tutorial = new GameObject("TutorialPopup");
-        TutorialPopupView tutorialView = tutorial.AddComponent<TutorialPopupView>();
-        tutorialView.Panel = Child("Panel", tutorial, 0, 0);
+        TutorialPopupView tutorialView = Prefab<TutorialPopupView>("TutorialPopup");
+        tutorialView.Panel = Child("Panel", tutorialView.gameObject, 0, 0);
         tutorialView.PlayButton = Button("PlayButton", tutorialView.Panel, "Play", 0, -100);
-        Resources.Register("TutorialPopup", tutorial);
 
-        GameObject tutorialScore = new GameObject("TutorialScorePopup");
-        TutorialScorePopupView tutorialScoreView = tutorialScore.AddComponent<TutorialScorePopupView>();
-        tutorialScoreView.Panel = Child("Panel", tutorialScore, 0, 0);
+        TutorialScorePopupView tutorialScoreView = Prefab<TutorialScorePopupView>("TutorialScorePopup");
+        tutorialScoreView.Panel = Child("Panel", tutorialScoreView.gameObject, 0, 0);
         tutorialScoreView.Button = Button("Button", tutorialScoreView.Panel, "OK", 0, -100);
-        Resources.Register("TutorialScorePopup", tutorialScore);
 
-        GameObject internet = new GameObject("InternetConnectPopup");
-        InternetConnectPopupView internetView = internet.AddComponent<InternetConnectPopupView>();
-        internetView.Panel = Child("Panel", internet, 0, 0);
+        InternetConnectPopupView internetView = Prefab<InternetConnectPopupView>("InternetConnectPopup");
+        internetView.Panel = Child("Panel", internetView.gameObject, 0, 0);
         internetView.Button = Button("Button", internetView.Panel, "OK", 0, -100);
-        Resources.Register("InternetConnectPopup", internet);
 
-        GameObject facebook = new GameObject("FacebookConnectPopup");
-        FacebookConnectPopupView facebookView = facebook.AddComponent<FacebookConnectPopupView>();
-        facebookView.Panel = Child("Panel", facebook, 0, 0);
+        FacebookConnectPopupView facebookView = Prefab<FacebookConnectPopupView>("FacebookConnectPopup");
+        facebookView.Panel = Child("Panel", facebookView.gameObject, 0, 0);
         facebookView.Button = Button("Button", facebookView.Panel, "Connect", 0, -100);
-        Resources.Register("FacebookConnectPopup", facebook);
 
         Resources.Register("Levels/LevelDefault", Level());
     }
@@ -200,6 +182,14 @@ public static class Scene
         effect.AddComponent<ParticlesSparkScript>()._timer = timer;
         Resources.Register(path, effect);
         return effect;
+    }
+
+    /// <summary>A prefab under Resources whose root holds the view, named after its path.</summary>
+    static T Prefab<T>(string path) where T : Component, new()
+    {
+        GameObject root = new GameObject(path);
+        Resources.Register(path, root);
+        return root.AddComponent<T>();
     }
 
     static GameObject Child(string name, GameObject parent, float x, float y)
