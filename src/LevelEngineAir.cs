@@ -136,7 +136,7 @@ public partial class LevelEngineAir : MonoBehaviour
                     m_touches2.Add(touch);
                 }
             } else
-            if (touch.phase == TouchPhase.Ended)
+            if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
             {
                 RemoveTouchFromTouches(touch);
             } else

@@ -41,20 +41,21 @@ public class PolyBezier : MonoBehaviour {
             LineRenderer r = GetComponent<LineRenderer>();
 
             int numberOfPoints = 300;
-            // Integer division picks every n-th waypoint for the 300 line vertices. For example,
-            // 3000 waypoints give a stepping of 10.
-            int stepping = _waypoints.Count / numberOfPoints;
+            // Integer division picks every n-th waypoint for up to 300 line vertices. For example,
+            // 3000 waypoints give a stepping of 10; fewer than 300 give a stepping of 1.
+            int stepping = System.Math.Max(1, _waypoints.Count / numberOfPoints);
             int counter = 0;
             r.SetVertexCount(numberOfPoints);
             r.SetWidth(35, 35);
 
-            for (int i = 0; i < _waypoints.Count - stepping; i += stepping) {
+            for (int i = 0; i < _waypoints.Count; i += stepping) {
                 if(counter >= numberOfPoints) {
                     break;
                 }
                 r.SetPosition(counter, _waypoints[i]);
                 counter++;
             }
+            r.SetVertexCount(counter);
         }
     }
 

@@ -163,7 +163,8 @@ namespace UnityEngine
         Began,
         Moved,
         Stationary,
-        Ended
+        Ended,
+        Canceled
     }
 
     public struct Touch
