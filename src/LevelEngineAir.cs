@@ -384,10 +384,10 @@ public partial class LevelEngineAir : MonoBehaviour
         _light1.GetComponentInChildren<GoalLightScript>().SetLightActive(true);
         // The red burst and flash are placed at the scoring light's local position under this
         // level.
-        GameObject particle1 = Instantiate(_goalParticleRed, this.transform.position, this.transform.rotation) as GameObject;
+        GameObject particle1 = Instantiate(_goalParticleRed, this.transform.position, this.transform.rotation);
         particle1.transform.SetParent(gameObject.transform);
         particle1.transform.localPosition = _light1.transform.localPosition;
-        GameObject particle2 = Instantiate(_particleFlash, this.transform.position, this.transform.rotation) as GameObject;
+        GameObject particle2 = Instantiate(_particleFlash, this.transform.position, this.transform.rotation);
         particle2.transform.SetParent(gameObject.transform);
         particle2.transform.localPosition = _light1.transform.localPosition;
 
@@ -407,10 +407,10 @@ public partial class LevelEngineAir : MonoBehaviour
         m_isGoal2 = true;
         m_score2++;
         _light2.GetComponentInChildren<GoalLightScript>().SetLightActive(true);
-        GameObject particle1 = Instantiate(_goalParticleBlue, this.transform.position, this.transform.rotation) as GameObject;
+        GameObject particle1 = Instantiate(_goalParticleBlue, this.transform.position, this.transform.rotation);
         particle1.transform.SetParent(gameObject.transform);
         particle1.transform.localPosition = _light2.transform.localPosition;
-        GameObject particle2 = Instantiate(_particleFlash, this.transform.position, this.transform.rotation) as GameObject;
+        GameObject particle2 = Instantiate(_particleFlash, this.transform.position, this.transform.rotation);
         particle2.transform.SetParent(gameObject.transform);
         particle2.transform.localPosition = _light2.transform.localPosition;
 
