@@ -123,15 +123,14 @@ public class PolyBezier : MonoBehaviour {
         // Distance p one of total length
         float norm = distance / _length();
         // Determine index in the waypoints array.
-        int index = (int)(_waypoints.Count * norm); ;
+        int index = (int)(_waypoints.Count * norm);
         if(index < 0) {
             index = 0;
         }
         if(index > _waypoints.Count - 1) {
             index = _waypoints.Count - 1;
         }
-        Vector3 pos = _waypoints[index];
-        return pos;
+        return _waypoints[index];
     }
     #region API
 

@@ -26,8 +26,7 @@ public class WallScript : MonoBehaviour {
         if (coll.gameObject == _puck)
             {
                 var puckPos = _puck.transform.position;
-                var dest = Vector3.zero;
-                var destination = dest - puckPos;
+                var destination = Vector3.zero - puckPos;
                 // While touching, the puck is pushed toward the world origin with 100 times its
                 // offset. A puck at (3, 4) gets force (-300, -400).
                 _puck.GetComponentInChildren<Rigidbody2D>().AddForce(destination * 100);

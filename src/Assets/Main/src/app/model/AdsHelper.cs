@@ -53,9 +53,7 @@ namespace Assets.Main.src.app.model
 
         public bool IsInterstitialReady()
         {
-            var isInterstitialReady = false;
-            isInterstitialReady = AdMob.isInterstitalReady();
-            return isInterstitialReady;
+            return AdMob.isInterstitalReady();
         }
 
         public void DisplayInterstitial()
