@@ -13,10 +13,6 @@ public class FacebookConnectPopupView : MonoBehaviour
     public GameObject Panel;
     public Button Button;
 
-    public FacebookConnectPopupView()
-    {
-    }
-
     void Awake()
     {
         Button.onClick.AddListener(OnButtonClicked);

@@ -13,10 +13,6 @@ public class InternetConnectPopupView : MonoBehaviour
     public GameObject Panel;
     public Button Button;
 
-    public InternetConnectPopupView()
-    {
-    }
-
     void Awake()
     {
         Button.onClick.AddListener(OnButtonClicked);

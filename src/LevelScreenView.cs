@@ -10,10 +10,6 @@ public class LevelScreenView : MonoBehaviour
 {
     private GameObject _currentLevel;
 
-    public LevelScreenView()
-    {
-    }
-
     void Awake()
     {
     }

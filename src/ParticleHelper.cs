@@ -6,10 +6,6 @@ using UnityEngine;
 /// </summary>
 public class ParticleHelper : MonoBehaviour
 {
-    public ParticleHelper()
-    {
-    }
-
     void Start()
     {
         foreach (UnityEngine.UI.Image img in GetComponentsInChildren<UnityEngine.UI.Image>())

@@ -14,10 +14,6 @@ public class StartScreenView : MonoBehaviour
     public Button OptionsButton;
     public Button TalneNexButton;
 
-    public StartScreenView()
-    {
-    }
-
     void Awake()
     {
         SingleplayerButton.onClick.AddListener(OnClickedSingleplayer);

@@ -12,10 +12,6 @@ public class TutorialPopupView : MonoBehaviour
     public GameObject Panel;
     public UnityEngine.UI.Button PlayButton;
 
-    public TutorialPopupView()
-    {
-    }
-
     void Awake()
     {
         PlayButton.onClick.AddListener(OnPlayClicked);

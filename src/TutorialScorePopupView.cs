@@ -10,10 +10,6 @@ public class TutorialScorePopupView : MonoBehaviour
     public GameObject Panel;
     public UnityEngine.UI.Button Button;
 
-    public TutorialScorePopupView()
-    {
-    }
-
     void Awake()
     {
         Button.onClick.AddListener(OnButtonClicked);

@@ -11,10 +11,6 @@ namespace Assets.Main.src.app.storage
     {
         public static LocalStorage Instance;
 
-        public LocalStorage()
-        {
-        }
-
         void Awake()
         {
             Instance = this;
